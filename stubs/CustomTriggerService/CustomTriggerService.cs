@@ -51,15 +51,19 @@ namespace Ixvevo.Bridge.Stubs
         }
 
         /// <summary>
-        /// Serves one connection at a time: one command line in, one reply line out.
+        /// Serves one connection at a time: one command line in, one reply line out. The next pipe
+        /// instance is made before a connection is answered, so the endpoint never goes away.
         /// </summary>
         public async Task ServeAsync()
         {
+            NamedPipeServerStream next = NewPipe();
             while (true)
             {
-                using (NamedPipeServerStream pipe = new NamedPipeServerStream(EndpointName, PipeDirection.InOut, 1, PipeTransmissionMode.Byte, PipeOptions.Asynchronous))
+                NamedPipeServerStream pipe = next;
+                await pipe.WaitForConnectionAsync();
+                next = NewPipe();
+                using (pipe)
                 {
-                    await pipe.WaitForConnectionAsync();
                     (int Status, JToken Result) reply;
                     try
                     {
@@ -82,6 +86,14 @@ namespace Ixvevo.Bridge.Stubs
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// A new instance of the endpoint's pipe.
+        /// </summary>
+        private static NamedPipeServerStream NewPipe()
+        {
+            return new NamedPipeServerStream(EndpointName, PipeDirection.InOut, NamedPipeServerStream.MaxAllowedServerInstances, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
         }
 
         /// <summary>
