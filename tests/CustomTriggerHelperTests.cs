@@ -29,7 +29,7 @@ namespace Ixvevo.Bridge.Client.SDKs.CustomTriggerSDK.Tests
         [Fact]
         public async Task Start_ReturnsSuccess_AndASecondStartOfTheSameIdReturnsAlreadyStarted()
         {
-            Assert.Equal(0, await CustomTriggerHelper.StartBiosEventCustomTriggerAsync("start", 3));
+            Assert.Equal(BiosEventCustomTriggerResults.Success, await CustomTriggerHelper.StartBiosEventCustomTriggerAsync("start", 3));
             Assert.Equal(BiosEventCustomTriggerResults.SameTriggerIdHasAlreadyStartedCustomTrigger, await CustomTriggerHelper.StartBiosEventCustomTriggerAsync("start", 3));
         }
 
@@ -79,7 +79,7 @@ namespace Ixvevo.Bridge.Client.SDKs.CustomTriggerSDK.Tests
         public async Task Stop_StopsAStartedId_AndReportsAnIdNeverStarted()
         {
             await CustomTriggerHelper.StartBiosEventCustomTriggerAsync("stop", 2);
-            Assert.Equal(0, await CustomTriggerHelper.StopBiosEventCustomTriggerAsync("stop"));
+            Assert.Equal(BiosEventCustomTriggerResults.Success, await CustomTriggerHelper.StopBiosEventCustomTriggerAsync("stop"));
             Assert.Equal(BiosEventCustomTriggerResults.SpecifiedTriggerIdHasNotStartedCustomTrigger, await CustomTriggerHelper.StopBiosEventCustomTriggerAsync("stop"));
         }
 
@@ -88,7 +88,7 @@ namespace Ixvevo.Bridge.Client.SDKs.CustomTriggerSDK.Tests
         {
             await CustomTriggerHelper.StartBiosEventCustomTriggerAsync("all-a", 1);
             await CustomTriggerHelper.StartBiosEventCustomTriggerAsync("all-b", 2);
-            Assert.Equal(0, await CustomTriggerHelper.StopBiosEventCustomTriggerAsync());
+            Assert.Equal(BiosEventCustomTriggerResults.Success, await CustomTriggerHelper.StopBiosEventCustomTriggerAsync());
             foreach (string triggerId in new[] { "all-a", "all-b" })
             {
                 Exception ex = await Assert.ThrowsAsync<Exception>(() => CustomTriggerHelper.QueryBiosEventDataAsync(triggerId));
